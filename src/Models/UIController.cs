@@ -206,7 +206,7 @@ public class UIController : MonoBehaviour
         else { waitTime = waitTimeViolet; }
 
         //Displays custom waiting text if we are in the mindlink scene
-        if (DialogueSystem.DialogueParser.IsVisitedNode(mindlinkStartNode))
+        if (DialogueSystem.DialogueParser.IsVisitedNode(mindlinkStartNode) && !DialogueSystem.DialogueParser.IsVisitedNode(endStartNode))
         {
             txtWaiting.text = mindlinkWaitText;
         }
