@@ -170,14 +170,13 @@ public class RuleTests
     }
 
     [Fact]
-    public void UnknownTagIsLoggedAndTheStoryGoesOn()
+    public void BlankLinesAreSkippedAndUnknownNamesLogged()
     {
         GameScene scene = Play.Start("Dance:/now", "", "Title:/After", "Jump:/Test/Nowhere");
         Play.Seconds(0.2f);
 
         Assert.Equal("After", scene.title.text);
-        Assert.Contains("Dance is not a valid action", Play.Errors.ToString());
-        Assert.Contains("Test/Nowhere is not a valid node", Play.Errors.ToString());
+        Assert.Equal(new[] { "Dance is not a valid action", "Test/Nowhere is not a valid node" }, Play.Errors.ToString().Split('\n', System.StringSplitOptions.RemoveEmptyEntries));
     }
 
     [Fact]
