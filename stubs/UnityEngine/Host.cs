@@ -82,7 +82,6 @@ namespace UnityEngine
         {
             if (!routine.steps.MoveNext()) { routines.Remove(routine); }
             else if (routine.steps.Current is WaitForSeconds wait) { routine.resumeAt = time + wait.seconds; }
-            else { routine.resumeAt = time; }
         }
 
         //Unity calls these methods by name, private or not
