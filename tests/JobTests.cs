@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -37,6 +38,18 @@ public class JobTests
         Play.Seconds(0.6f);
         Assert.Equal(2, DialogueSystem.TraitManager.traits[0].countUp);
         Assert.Equal("Done", scene.title.text);
+
+        //The story's numbers read the same where the region writes them otherwise
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("fa-IR");
+        try
+        {
+            scene = Play.Start("Trait:/Kind:/-1", "Wait:/0.5", "Break:/1.5");
+            Play.Seconds(1);
+            Assert.Equal(2, DialogueSystem.TraitManager.traits[0].countDown);
+            Assert.Equal(new[] { "Inner: Violet is busy. After " + 1.5f + " minutes, she eventually returns." }, Play.Messages(scene));
+        }
+        finally { CultureInfo.CurrentCulture = culture; }
     }
 
     [Fact]

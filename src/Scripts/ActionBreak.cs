@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 public class ActionBreak : ActionType
@@ -12,7 +13,7 @@ public class ActionBreak : ActionType
     public override void Execute(string[] lineData)
     {
         //Our break time
-        float breakTime = float.Parse(lineData[0]);
+        float breakTime = float.Parse(lineData[0], CultureInfo.InvariantCulture);
 
         DialogueSystem.UIController.StartBreak(breakTime);
     }

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 public class ActionTrait : ActionType
@@ -11,6 +12,6 @@ public class ActionTrait : ActionType
     /// <param name="lineData">The trait's name and the amount to adjust it by.</param>
     public override void Execute(string[] lineData)
     {
-        DialogueSystem.TraitManager.AdjustTrait(lineData[0], int.Parse(lineData[1]));
+        DialogueSystem.TraitManager.AdjustTrait(lineData[0], int.Parse(lineData[1], CultureInfo.InvariantCulture));
     }
 }

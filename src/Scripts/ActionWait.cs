@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 public class ActionWait : ActionType
@@ -11,6 +12,6 @@ public class ActionWait : ActionType
     /// <param name="lineData">The wait time in seconds.</param>
     public override void Execute(string[] lineData)
     {
-        DialogueSystem.UIController.Wait(float.Parse(lineData[0]));
+        DialogueSystem.UIController.Wait(float.Parse(lineData[0], CultureInfo.InvariantCulture));
     }
 }
