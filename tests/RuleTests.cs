@@ -159,9 +159,9 @@ public class RuleTests
     {
         Play.Start("Title:/Hi");
 
-        DialogueSystem.UIController.DisplayerEnterPopup("Variable", "Age", "?");
-        DialogueSystem.UIController.DisplayerEnterPopup("DialogueVariable", "Age", "?");
-        DialogueSystem.UIController.DisplayerEnterPopup("Number", "Age", "?");
+        DialogueSystem.UIController.DisplayEnterPopup("Variable", "Age", "?");
+        DialogueSystem.UIController.DisplayEnterPopup("DialogueVariable", "Age", "?");
+        DialogueSystem.UIController.DisplayEnterPopup("Number", "Age", "?");
 
         string errors = Play.Errors.ToString();
         Assert.Contains("Error: Age is not a real variable", errors);

@@ -418,7 +418,7 @@ public class UIController : MonoBehaviour
         textingInterface.gameObject.SetActive(true);
     }
 
-    public void DisplayerEnterPopup(string variableType, string variableName, string displayText)
+    public void DisplayEnterPopup(string variableType, string variableName, string displayText)
     {
         //Initializes the enter popup components
         enterPopup.gameObject.SetActive(true);

@@ -16,6 +16,6 @@ public class ActionEnter : ActionType
         //The text to display at the top of the enter box
         string text = lineData[2];
         
-        DialogueSystem.UIController.DisplayerEnterPopup(variableType, variableName, text);
+        DialogueSystem.UIController.DisplayEnterPopup(variableType, variableName, text);
     }
 }
