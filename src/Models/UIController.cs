@@ -543,7 +543,7 @@ public class UIController : MonoBehaviour
     private IEnumerator GameOver()
     {
         yield return new WaitForSeconds(3f);
-        UnityEngine.SceneManagement.SceneManager.LoadScene("main");
+        UnityEngine.SceneManagement.SceneManager.LoadScene(ScreenName.START_SCREEN);
     }
 
     public enum DialogueEnum
